@@ -284,8 +284,8 @@ public class GameManager : MonoBehaviour
         {
             ChangeMaterialsForForest();
 
-            Cars[i].transform.position = Level5StartingPoint.transform.position;
-            Cars[i].transform.rotation = Level5StartingPoint.transform.rotation;
+            Cars[i].transform.position = Level15StartingPoint.transform.position;
+            Cars[i].transform.rotation = Level15StartingPoint.transform.rotation;
             Level15Objectives.SetActive(true);
         }
         else if (getLevel == 16)
@@ -592,9 +592,9 @@ public class GameManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Every scenery method writes the first two entries of the texture array, so each of
-    /// RockTexture, SnowTexture and ForestTexture needs at least two textures. An empty array skips
-    /// the loop and assigns an empty splat set to the terrain.
+    /// Every scenery method puts each texture of its array (RockTexture, SnowTexture or
+    /// ForestTexture) on the terrain, one splat a texture. An empty array assigns an empty splat
+    /// set to the terrain.
     /// </summary>
     public void ChangeMaterialsForRocks()
     {                      // for rock
@@ -603,10 +603,8 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < RockTexture.Length; i++)
         {
 
-            splats[0] = new SplatPrototype();
-            splats[0].texture = RockTexture[0];
-            splats[1] = new SplatPrototype();
-            splats[1].texture = RockTexture[1];
+            splats[i] = new SplatPrototype();
+            splats[i].texture = RockTexture[i];
         }
 
         // Changing splatPrototypes changes the shared TerrainData asset, so the textures chosen
@@ -623,10 +621,8 @@ public class GameManager : MonoBehaviour
         SplatPrototype[] splats = new SplatPrototype[SnowTexture.Length];
         for (int i = 0; i < SnowTexture.Length; i++)
         {
-            splats[0] = new SplatPrototype();
-            splats[0].texture = SnowTexture[0];
-            splats[1] = new SplatPrototype();
-            splats[1].texture = SnowTexture[1];
+            splats[i] = new SplatPrototype();
+            splats[i].texture = SnowTexture[i];
         }
 
         trn.terrainData.splatPrototypes = splats;       
@@ -643,10 +639,8 @@ public class GameManager : MonoBehaviour
         SplatPrototype[] splats = new SplatPrototype[ForestTexture.Length];
         for (int i = 0; i < ForestTexture.Length; i++)
         {
-            splats[0] = new SplatPrototype();
-            splats[0].texture = ForestTexture[0];
-            splats[1] = new SplatPrototype();
-            splats[1].texture = ForestTexture[1];
+            splats[i] = new SplatPrototype();
+            splats[i].texture = ForestTexture[i];
         }
 
         trn.terrainData.splatPrototypes = splats;
