@@ -37,12 +37,12 @@ public class GameScene
             Set(name, Add(name, false));
         foreach (var name in new[] { "CarControllPanel", "PauseBtn" })
             Set(name, Add(name, true));
-        manager.trn = new Terrain { name = "trn", terrainData = new TerrainData() };
+        manager.trn = new Terrain { terrainData = new TerrainData() };
         manager.road = new GameObject("road");
         manager.road.AddComponent<MeshRenderer>().material = manager.roadRock;
         manager.RccCamera = new GameObject("RccCamera");
         manager.RccCamera.AddComponent<RCC_Camera>();
-        manager.scoretxt = new Text { name = "scoretxt" };
+        manager.scoretxt = new Text();
     }
 
     GameObject Add(string name, bool active)

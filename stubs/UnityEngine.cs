@@ -44,7 +44,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            var component = new T { name = name };
+            var component = new T();
             components.Add(component);
             return component;
         }
