@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Reflection;
+using admob;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
 /// <summary>
@@ -58,4 +60,26 @@ public class GameScene
     /// <summary>Calls a GameManager method by name, private or public, as the engine does.</summary>
     public void Send(string method) =>
         typeof(GameManager).GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(manager, null);
+
+    /// <summary>Plays one of the player's steps; false for a word that is none.</summary>
+    public bool Play(string step)
+    {
+        switch (step)
+        {
+            case "start": Send("Start"); break;
+            case "win": GameManager.LevelComplete = 1; Send("Update"); break;
+            case "fail": GameManager.Levelfail = 1; Send("Update"); break;
+            case "frame": Send("Update"); break;
+            case "pause": Send("Pause"); break;
+            case "resume": Send("Resume"); break;
+            case "home": Send("Home"); break;
+            case "restart": Send("Restart"); break;
+            case "next": Send("NextLevel"); break;
+            case "steering": Send("SteeringControl"); break;
+            case "unityads": Advertisement.ready = true; break;
+            case "admob": Admob.Instance().loadInterstitial(); break;
+            default: return false;
+        }
+        return true;
+    }
 }

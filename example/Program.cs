@@ -19,23 +19,10 @@ foreach (var arg in args)
             PlayerPrefs.SetInt(pair[0], value);
         continue;
     }
-    switch (arg)
+    if (!scene.Play(arg))
     {
-        case "start": scene.Send("Start"); break;
-        case "win": GameManager.LevelComplete = 1; scene.Send("Update"); break;
-        case "fail": GameManager.Levelfail = 1; scene.Send("Update"); break;
-        case "frame": scene.Send("Update"); break;
-        case "pause": scene.Send("Pause"); break;
-        case "resume": scene.Send("Resume"); break;
-        case "home": scene.Send("Home"); break;
-        case "restart": scene.Send("Restart"); break;
-        case "next": scene.Send("NextLevel"); break;
-        case "steering": scene.Send("SteeringControl"); break;
-        case "unityads": Advertisement.ready = true; break;
-        case "admob": Admob.Instance().loadInterstitial(); break;
-        default:
-            Console.Error.WriteLine("usage: [Key=N | coins=N]... [start|win|fail|frame|pause|resume|home|restart|next|steering|unityads|admob]...");
-            return 1;
+        Console.Error.WriteLine("usage: [Key=N | coins=N]... [start|win|fail|frame|pause|resume|home|restart|next|steering|unityads|admob]...");
+        return 1;
     }
     Console.WriteLine(arg + ": " + Describe());
 }
@@ -53,7 +40,7 @@ string Describe()
     var ads = Admob.Instance();
     return "active [" + string.Join(" ", scene.objects.Where(o => o.activeSelf).Select(o => o.name)) + "]; " + at +
         "; camera follows " + follows + "; skybox " + RenderSettings.skybox?.name +
-        "; terrain [" + string.Join(" ", m.trn.terrainData.splatPrototypes.Select(s => s?.texture?.name ?? "null")) + "]" +
+        "; terrain [" + string.Join(" ", m.trn.terrainData.splatPrototypes.Select(s => s.texture.name)) + "]" +
         "; road " + m.road.GetComponent<MeshRenderer>().material.name + "; timeScale " + Time.timeScale +
         "; scoretxt '" + m.scoretxt.text + "'; Score " + PlayerPrefs.GetInt("Score") + "; done [" + string.Join(" ", levels) + "]" +
         "; scene " + SceneManager.loadedScene + "; LevelSelection.restart " + LevelSelection.restart +

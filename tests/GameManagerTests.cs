@@ -37,13 +37,6 @@ public class GameManagerTests
         return scene;
     }
 
-    static void Play(GameScene scene, string step)
-    {
-        if (step == "win") GameManager.LevelComplete = 1;
-        if (step == "fail") GameManager.Levelfail = 1;
-        scene.Send(step == "pause" ? "Pause" : "Update");
-    }
-
     static string Active(GameScene scene) => string.Join(" ", scene.objects.Where(o => o.activeSelf).Select(o => o.name));
 
     [Fact]
@@ -78,7 +71,7 @@ public class GameManagerTests
         var scene = Start(0, 7);
         var m = scene.manager;
         Admob.Instance().loadInterstitial();
-        Play(scene, "win");
+        scene.Play("win");
         Assert.Equal(1, Admob.Instance().interstitialsShown);
         Assert.True(Admob.Instance().isInterstitialReady());
         Assert.Equal(new[] { "lvlCompltyBan" }, Admob.Instance().banners);
@@ -94,7 +87,7 @@ public class GameManagerTests
     {
         var scene = Start(0, 1);
         Advertisement.ready = true;
-        Play(scene, "fail");
+        scene.Play("fail");
         Assert.Equal(1, Advertisement.shown);
         Assert.Equal(new[] { "lvlCompltyBan" }, Admob.Instance().banners);
         Assert.Equal("Cars[0] Level1Objectives levelfailpanel", Active(scene));
@@ -178,8 +171,8 @@ public class GameManagerTests
     {
         CoinManag.coincount = 35;
         var scene = Start(0, 1);
-        Play(scene, "win");
-        Play(scene, "win");
+        scene.Play("win");
+        scene.Play("win");
         Assert.Equal(35, PlayerPrefs.GetInt("Score"));
     }
 
@@ -188,9 +181,9 @@ public class GameManagerTests
     {
         var scene = Start(0, 1);
         Advertisement.ready = true;
-        Play(scene, "fail");
+        scene.Play("fail");
         scene.manager.levelfailpanel.SetActive(false);
-        Play(scene, "fail");
+        scene.Play("fail");
         Assert.Equal(1, Advertisement.shown);
         Assert.False(scene.manager.levelfailpanel.activeSelf);
     }
@@ -200,7 +193,7 @@ public class GameManagerTests
     {
         var scene = Start(0, 1);
         GameManager.Levelfail = 1;
-        Play(scene, "win");
+        scene.Play("win");
         Assert.True(scene.manager.LevelCompletePanel.activeSelf);
         Assert.False(scene.manager.levelfailpanel.activeSelf);
     }
@@ -214,7 +207,7 @@ public class GameManagerTests
         var scene = Start(0, 1);
         Advertisement.ready = true;
         Admob.Instance().loadInterstitial();
-        Play(scene, step);
+        scene.Play(step);
         Assert.Equal((unityShown, admobShown), (Advertisement.shown, Admob.Instance().interstitialsShown));
     }
 
@@ -224,7 +217,7 @@ public class GameManagerTests
         var scene = Start(0, 1);
         scene.Send("Pause");
         Admob.Instance().removeBanner("lvlCompltyBan");
-        Play(scene, "win");
+        scene.Play("win");
         Assert.Empty(Admob.Instance().banners);
         scene.Send("Resume");
         scene.Send("Pause");
