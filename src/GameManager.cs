@@ -367,9 +367,7 @@ public class GameManager : MonoBehaviour
             if (!once)
             {
                 scoretxt.text = "" + userscore;
-                int a = PlayerPrefs.GetInt("Score");
-                a = a + userscore;
-                PlayerPrefs.SetInt("Score", a);
+                PlayerPrefs.SetInt("Score", PlayerPrefs.GetInt("Score") + userscore);
                 print(PlayerPrefs.GetInt("Score"));
                 once = true;
             }
